@@ -165,7 +165,7 @@ public static class Scenes
             var desc = Obj(cloud + "Desc", help.cloudDesc.transform, active: false);
             Btn(cloud + "Cloud", help.Enemy.transform, () => { help.obsHolder.SetActive(false); desc.SetActive(true); });
         }
-        Btn("DescReturn", help.cloudDesc.transform, help.returnButton);
+        Btn("DescReturn", help.Obstacles.transform, help.returnButton);
         help.Coins = Obj("Coins", help.PUps.transform);
         help.PowerUps = Obj("PowerUps", help.PUps.transform);
         foreach (var page in new[] { help.How, help.Obstacles, help.PUps })
@@ -302,7 +302,7 @@ public static class Scenes
         Box(platform.startCloud, 20, 1, false);
         platform.startCloud.AddComponent<platformDestroyer>();
         var dock = Obj("DockPoint", platform.startCloud.transform, -7, 3, "DockPoint");
-        Box(dock, 6, 30, true);
+        Box(dock, 30, 30, true).offset = new Vector2(-6, 0); // the cloud docks from 20 m before the level's end
 
         var coins = Obj("Coin Generator").AddComponent<CoinGenerator>();
         coins.coinPool = new[] { Pool("Coin Pool", Coin("Coin", 1), 20), Pool("Coin Pool 2", Coin("Coin2", 1), 5), Pool("Gold Coin Pool", Coin("GoldCoin", 5), 5) };
