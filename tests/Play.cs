@@ -33,10 +33,16 @@ static class Play
     public static gameMaster Run(bool hints = false)
     {
         gameMaster gm = Game(hints);
+        Tap();
+        return gm;
+    }
+
+    /// <summary>Waits for the start cloud, then taps the screen.</summary>
+    public static void Tap()
+    {
         Engine.Step(180);
         Do("hold");
         Do("release");
-        return gm;
     }
 
     /// <summary>A run whose first level ends at the given distance, stepped until the player rides the cloud.</summary>
