@@ -48,7 +48,11 @@ static class Play
     /// <summary>A run whose first level ends at the given distance, stepped until the player rides the cloud.</summary>
     public static gameMaster Ride(float levelEnd = 545, int coins = 0)
     {
-        gameMaster gm = Run();
+        return Board(Run(), levelEnd, coins);
+    }
+
+    public static gameMaster Board(gameMaster gm, float levelEnd = 545, int coins = 0)
+    {
         gm.level[0] = levelEnd;
         Find<scoreBehavior>().coincount = coins;
         Until(() => gm.rideCloud && gm.player.transform.parent == Find<cloudMobileBehavior>().transform, 6000);
