@@ -419,9 +419,12 @@ public static class Scenes
         Watch("pause", () => gm.pause.ToString());
         Watch("speed", () => player.speed.ToString("0.0000"));
         Watch("music", () => aud.music == null ? null : aud.music.volume.ToString("0.00"));
-        Watch("show", () => string.Join(",", Active(canvas).Where(n => n.EndsWith("menu", StringComparison.OrdinalIgnoreCase) || n == "Joystick" || n == "TouchArea" || n == "NewBest")));
+        Watch("show", () => string.Join(",", canvas.Cast<Transform>().Select(t => t.gameObject).Where(o => o.activeSelf && o.GetComponent<Text>() == null
+            && !new[] { "PauseButton", "JumpButton", "PowerUpIcon" }.Contains(o.name)).Select(o => o.name)));
         foreach (var text in new[] { gm.notification, gm.cloudNotification, gm.levelNotification, gm.gameOverHint, gm.bestdis })
             Watch(text.name, Shown(text.gameObject, () => "\"" + text.text.Replace("\n", " ") + "\""));
+        Watch("hazards", () => string.Join(",", Engine.Objects.Where(o => (o.tag == "Hazard" || o.tag == "Rain") && o.activeInHierarchy
+            && Math.Abs(o.transform.position.x - cam.position.x) < 24).Select(o => o.name.Replace("(Clone)", "") + (Vector2)o.transform.position)));
         Watch("enemies", () => string.Join(",", Active(cam).Where(n => n.Contains("Cloud(Clone)") || n.Contains("Spawner"))));
     }
 }
