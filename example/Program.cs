@@ -54,17 +54,18 @@ public static class Program
             case "click":
                 Button button = Find<Button>(w[1]);
                 if (button == null) return "no button " + w[1] + " shows";
-                if (button.interactable) button.onClick.Invoke();
+                if (button.interactable) EventSystem.pending.Enqueue(button.onClick.Invoke);
                 break;
             case "toggle":
                 Toggle toggle = Find<Toggle>(w[1]);
                 if (toggle == null) return "no toggle " + w[1] + " shows";
-                toggle.isOn = !toggle.isOn;
+                EventSystem.pending.Enqueue(() => toggle.isOn = !toggle.isOn);
                 break;
             case "slide":
                 Slider slider = Find<Slider>(w[1]);
                 if (slider == null) return "no slider " + w[1] + " shows";
-                slider.value = F(w[2]);
+                float value = F(w[2]);
+                EventSystem.pending.Enqueue(() => slider.value = value);
                 break;
             case "stick":
                 bool held = F(w[1]) != 0 || F(w[2]) != 0;
@@ -76,11 +77,12 @@ public static class Program
                 Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0);
                 Button area = Find<Button>("TouchArea");
                 if (area == null) return "the touch area doesn't show";
-                area.onClick.Invoke();
+                EventSystem.pending.Enqueue(area.onClick.Invoke);
                 break;
             default: return "unknown command: " + w[0];
         }
-        Engine.Step();
+        // a UI event runs in the event system's Update, and shows on the next frame
+        Engine.Step(EventSystem.pending.Count > 0 ? 2 : 1);
         return null;
     }
 

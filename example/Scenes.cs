@@ -7,6 +7,17 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+/// <summary>The scene's event system: runs the UI events (clicks, toggles, sliders) in its Update, as Unity's does.</summary>
+public class EventSystem : MonoBehaviour
+{
+    public static readonly Queue<Action> pending = new();
+
+    void Update()
+    {
+        while (pending.Count > 0) pending.Dequeue()();
+    }
+}
+
 public static class Scenes
 {
     public const float StickX = 200, StickY = 200, StickRadius = 100;
@@ -95,6 +106,7 @@ public static class Scenes
     {
         pointers.Clear();
         watches.Clear();
+        EventSystem.pending.Clear();
         Obj("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().gameObject.AddComponent<camMove>();
         Background(0.5f);
         var jump = Obj("Jump ahead");
@@ -178,6 +190,7 @@ public static class Scenes
         Btn("HelpExit", ht, help.exitButton);
         Btn("Help", menu, () => help.gameObject.SetActive(true));
 
+        Obj("EventSystem").AddComponent<EventSystem>();
         Watch("music", () => song.isPlaying ? "playing " + song.volume.ToString("0.00") : "stopped");
         Watch("cloudinput", () => settings.cloudtext.text);
         Watch("face", Shown(cc.gameObject, () => cc.faceNumbertext.text + " " + cc.faceImage.GetComponent<Image>().sprite?.name));
@@ -191,6 +204,7 @@ public static class Scenes
     {
         pointers.Clear();
         watches.Clear();
+        EventSystem.pending.Clear();
         var camObj = Obj("Main Camera", null, 12, 1, "MainCamera");
         camObj.AddComponent<Camera>();
         var follow = camObj.AddComponent<followAI>();
@@ -410,6 +424,7 @@ public static class Scenes
         Btn("WatchAd", gm.Admenu.transform, gm.watchedAd);
         Btn("ExitAd", gm.Admenu.transform, gm.exitAd);
 
+        Obj("EventSystem").AddComponent<EventSystem>();
         Watch("player", () => playerObj.activeInHierarchy ? playerObj.transform.position.ToString() : "gone");
         Watch("distance", () => score.distanceText.text);
         Watch("coins", () => score.coinCountText.text);
