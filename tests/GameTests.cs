@@ -169,6 +169,11 @@ public class GameTests
     public void EachLevelSendsItsEnemyCloudsAndTheyFire()
     {
         gameMaster gm = Ride();
+        Until(() => Obj("Bird(Clone)") != null, 700);
+        var bird = Obj("Bird(Clone)").transform;
+        float x = bird.position.x;
+        Engine.Step();
+        Assert.Equal(x - 0.1f, bird.position.x, 3);
         Obj("Bird Spawner").SetActive(false);
         gm.levelNum = 1;
         gm.done = false;
