@@ -69,18 +69,20 @@ namespace UnityEngine
         {
             var colliders = new List<Collider2D>();
             var bodies = new Dictionary<Collider2D, Rigidbody2D>();
+            var rigidbodies = new List<Rigidbody2D>();
             foreach (GameObject go in Engine.objects.ToArray())
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
+                {
                     if (c is Collider2D col && col.enabled) { colliders.Add(col); bodies[col] = col.body; }
+                    if (c is Rigidbody2D body) rigidbodies.Add(body);
+                }
             }
 
             // Dynamic bodies: gravity and forces, then landing on what is under them.
-            foreach (GameObject go in Engine.objects.ToArray())
+            foreach (Rigidbody2D rb in rigidbodies)
             {
-                Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
-                if (rb == null || !go.activeInHierarchy) continue;
                 if (rb.bodyType == RigidbodyType2D.Dynamic)
                 {
                     rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
@@ -104,13 +106,15 @@ namespace UnityEngine
 
             // Triggers: one of the pair a trigger, one under a body, not both under the same body.
             var now = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Collider2D a in colliders)
+            for (int i = 0; i < colliders.Count; i++)
             {
+                Collider2D a = colliders[i];
                 if (bodies[a] == null) continue;
-                foreach (Collider2D b in colliders)
+                for (int j = 0; j < colliders.Count; j++)
                 {
-                    if (a == b || !(a.isTrigger || b.isTrigger) || bodies[a] == bodies[b]) continue;
-                    if (bodies[b] != null && b.GetHashCode() < a.GetHashCode()) continue;
+                    Collider2D b = colliders[j];
+                    // a pair of two colliders under bodies is taken once, from its first collider
+                    if (j == i || (bodies[b] != null && j < i) || !(a.isTrigger || b.isTrigger) || bodies[a] == bodies[b]) continue;
                     if (Overlap(a, b, out _, out _)) now.Add((a, b));
                 }
             }
