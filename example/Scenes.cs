@@ -206,7 +206,7 @@ public static class Scenes
         watches.Clear();
         EventSystem.pending.Clear();
         var camObj = Obj("Main Camera", null, 12, 1, "MainCamera");
-        camObj.AddComponent<Camera>();
+        var view = camObj.AddComponent<Camera>();
         var follow = camObj.AddComponent<followAI>();
         follow.offset = new Vector3(10, 1, 0);
         var cam = camObj.transform;
@@ -302,8 +302,8 @@ public static class Scenes
         var platform = Obj("Platform Generator", null, 20, -3).AddComponent<platformGenerator>();
         platform.generationPoint = generationPoint;
         platform.coingenerationPoint = coinGenerationPoint;
-        platform.distanceBetweenMin = 0;
-        platform.distanceBetweenMax = 0.5f;
+        platform.distanceBetweenMin = 1; // gaps wider than the player: a run that never jumps falls
+        platform.distanceBetweenMax = 3;
         platform.genPoint = new[] { Obj("genPoint0", cam, 24, 3).transform, Obj("genPoint1", cam, 24, -2).transform };
         platform.theObjPools = new[] { Pool("Platform Pool 4", Platform(4), 5), Pool("Platform Pool 6", Platform(6), 5), Pool("Platform Pool 8", Platform(8), 5) };
         platform.maxHeightPoint = Obj("Max Height Point", null, 0, -1).transform;
@@ -440,6 +440,11 @@ public static class Scenes
             Watch(text.name, Shown(text.gameObject, () => "\"" + text.text.Replace("\n", " ") + "\""));
         Watch("hazards", () => string.Join(",", Engine.Objects.Where(o => (o.tag == "Hazard" || o.tag == "Rain") && o.activeInHierarchy
             && Math.Abs(o.transform.position.x - cam.position.x) < 24).Select(o => o.name.Replace("(Clone)", "") + (Vector2)o.transform.position)));
+        // the ground from just behind the player to the right edge of the view: left..right@top
+        Watch("ground", () => string.Join(",", Engine.Objects.Where(o => o.tag == "Ground" && o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider2D>())
+            .Select(b => (at: (Vector2)b.transform.position + b.offset, half: b.size / 2)).OrderBy(g => g.at.x)
+            .Where(g => g.at.x + g.half.x > playerObj.transform.position.x - 1 && g.at.x - g.half.x < view.ScreenToWorldPoint(new Vector3(view.pixelWidth, 0, 0)).x)
+            .Select(g => $"{g.at.x - g.half.x:0.00}..{g.at.x + g.half.x:0.00}@{g.at.y + g.half.y:0.00}")));
         Watch("enemies", () => string.Join(",", Active(cam).Where(n => n.Contains("Cloud(Clone)") || n.Contains("Spawner"))));
     }
 }

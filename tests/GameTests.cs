@@ -11,7 +11,8 @@ using static Play;
 public class GameTests
 {
     static Vector3 At(gameMaster gm, float dx, float dy) => gm.player.transform.position + new Vector3(dx, dy, 0);
-    static void Fall(gameMaster gm) => gm.player.transform.position = At(gm, 0, -11 - gm.player.transform.position.y);
+    /// <summary>Runs on without jumping: the player falls into the dead zone at the next gap.</summary>
+    static void Fall(gameMaster gm) => Until(() => !gm.player.gameObject.activeSelf, 900);
     static List<float> TenLevels() => Enumerable.Range(1, 11).Select(i => i * 1000f).ToList();
 
     [Fact]
@@ -38,17 +39,34 @@ public class GameTests
     [Fact]
     public void PlayerRunsAndAHeldJumpLiftsItHigherUpToJumpTime()
     {
-        gameMaster gm = Run();
-        var player = gm.player;
+        var player = Run().player;
         var anim = player.GetComponent<Animator>();
-        Engine.Step(60);
+        Engine.Step(30);
         Assert.True(player.grounded && anim.GetBool("isRunning"));
         float x = player.transform.position.x;
         Engine.Step(10);
         Assert.Equal(x + 1.5f, player.transform.position.x, 3);
 
+        // a platform 0.8 higher just ahead: the player stops at its side until a held jump takes it up
+        var step = Find<platformGenerator>().theObjPools[2].GetPooledObject();
+        step.transform.position = player.transform.position + new Vector3(6, -0.2f, 0);
+        step.SetActive(true);
+        Engine.Step(20);
+        x = player.transform.position.x;
+        Engine.Step(10);
+        Assert.True(player.transform.position.x == x && x < step.transform.position.x - 4 && player.grounded);
+        Do("hold");
+        Engine.Step(12);
+        Do("release");
+        Engine.Step(40);
+        Assert.Equal(step.transform.position.y + 1, player.transform.position.y, 3);
+        Assert.True(player.transform.position.x > x + 2);
+
+        // each jump from the same place on the start platform
         float Jump(int frames)
         {
+            player = Run().player;
+            Engine.Step(30);
             float ground = player.transform.position.y, top = ground;
             Do("hold");
             for (int i = 0; i < 120; i++)
@@ -70,7 +88,7 @@ public class GameTests
     public void PlatformsKeepComingWithinTheirBoundsAndGoBackToThePool()
     {
         gameMaster gm = Run();
-        Engine.Step(900);
+        Jumping(gm, () => gm.player.transform.position.x > 130, 900);
         var platforms = Engine.Objects.Where(o => o.name.StartsWith("Platform") && o.name.EndsWith("(Clone)")).ToList();
         var shown = platforms.Where(o => o.activeSelf).OrderBy(o => o.transform.position.x).ToList();
         float destruction = Obj("PlatformDestructionPoint").transform.position.x;
@@ -86,7 +104,7 @@ public class GameTests
             if (i == 0) continue;
             var prev = shown[i - 1].transform.position;
             float gap = shown[i].transform.position.x - box.size.x / 2 - prev.x - shown[i - 1].GetComponent<BoxCollider2D>().size.x / 2;
-            Assert.InRange(gap, 0.19f, 0.71f);
+            Assert.InRange(gap, 1.19f, 3.21f);
             Assert.InRange(shown[i].transform.position.y - prev.y, -0.81f, 0.81f);
         }
         Assert.Contains(Engine.Objects, o => o.name.StartsWith("Coin") && o.activeInHierarchy);
@@ -118,10 +136,10 @@ public class GameTests
     {
         gameMaster gm = Run(hints: true);
         Find<scoreBehavior>().coincount = 100000;
-        Until(() => gm.player.transform.position.x > 505, 4000);
+        Jumping(gm, () => gm.player.transform.position.x > 505, 4000);
         Assert.Equal("Ride the Cloud!", gm.cloudNotification.text);
         var cloud = Find<cloudMobileBehavior>();
-        Until(() => gm.player.transform.parent == cloud.transform, 1000);
+        Jumping(gm, () => gm.player.transform.parent == cloud.transform, 1000);
         Engine.Step(2);
         Assert.True(cloud.jsMovement.gameObject.activeInHierarchy && !gm.followCam);
         float y = cloud.transform.position.y;
@@ -244,6 +262,7 @@ public class GameTests
         Engine.Step(2);
         Assert.True(gm.player.magnetPup && gm.player.magnetobj.activeSelf);
         Assert.Equal("magnet", icon.sprite.name);
+        foreach (GameObject coin in Engine.Objects.Where(o => o.tag == "Collectable")) coin.SetActive(false);
         int coins = score.coincount;
         Find<CoinGenerator>().SpawnGoldCoinBetweenPlatforms(At(gm, 3, 0));
         Engine.Step(20);
@@ -265,18 +284,20 @@ public class GameTests
     }
 
     [Fact]
-    public void FallingCosts100CoinsOrEndsTheGameAndAnAdRevives()
+    public void FallingCosts100CoinsOrEndsTheGameAndAnAdRevivesUpAStep()
     {
         gameMaster gm = Run();
         var score = Find<scoreBehavior>();
+        var player = gm.player.transform;
+        Jumping(gm, () => player.position.x > 100, 900);
+        Until(() => player.position.y < -5, 200); // no jump: down the next gap
         score.coincount = 150;
-        Fall(gm);
-        Until(() => score.coincount == 50, 30);
+        Until(() => score.coincount == 50, 60);
         Assert.False(gm.death);
-        Assert.InRange(gm.player.transform.position.x, 2, 2.5f);
+        Assert.InRange(player.position.x, gm.level[0] - 998, gm.level[0] - 997.5f);
 
-        score.coincount = 0;
-        Fall(gm);
+        // the stage starts again; no jump at its first gap: game over
+        Until(() => gm.death, 300);
         Engine.Step(3);
         Assert.True(gm.GameoverMenu.activeSelf && gm.Admenu.activeSelf && Time.timeScale == 0);
         Assert.Equal("You can jump higher by holding the screen.", gm.gameOverHint.text);
@@ -286,9 +307,12 @@ public class GameTests
         Do("click Revive");
         Assert.Equal(new[] { "rewardedVideo" }, Advertisement.shown);
         Assert.True(!gm.death && !gm.GameoverMenu.activeSelf && gm.player.gameObject.activeSelf && Time.timeScale == 1);
-        float x = gm.player.transform.position.x;
-        Engine.Step(30);
-        Assert.True(gm.player.transform.position.x > x + 4);
+
+        // the first platform after a revive is 2 higher: a held jump at the start platform's end lands on it
+        var step = Ground().First(g => g.left > 20);
+        Assert.Equal(2, step.top - Ground()[0].top, 3);
+        Jumping(gm, () => player.position.x > step.left && System.Math.Abs(player.position.y - 0.5f - step.top) < 0.01f, 200);
+        Jumping(gm, () => player.position.x > 100, 900);
     }
 
     [Fact]
@@ -309,7 +333,7 @@ public class GameTests
 
         gm = Ride(coins: 150);
         int coins = Find<scoreBehavior>().coincount;
-        Fall(gm);
+        gm.player.transform.position = At(gm, 0, -11 - gm.player.transform.position.y);
         Engine.Step(3);
         Assert.True(gm.GameoverMenu.activeSelf && Find<scoreBehavior>().coincount == coins);
     }

@@ -55,8 +55,44 @@ static class Play
     {
         gm.level[0] = levelEnd;
         Find<scoreBehavior>().coincount = coins;
-        Until(() => gm.rideCloud && gm.player.transform.parent == Find<cloudMobileBehavior>().transform, 6000);
+        Jumping(gm, () => gm.rideCloud && gm.player.transform.parent == Find<cloudMobileBehavior>().transform, 6000);
         return gm;
+    }
+
+    /// <summary>The active ground, left to right: each platform's left end, right end and top.</summary>
+    public static (float left, float right, float top)[] Ground() => Engine.Objects.Where(o => o.tag == "Ground" && o.activeInHierarchy)
+        .Select(o => (at: o.transform.position, half: o.GetComponent<BoxCollider2D>().size / 2))
+        .Select(g => (g.at.x - g.half.x, g.at.x + g.half.x, g.at.y + g.half.y)).OrderBy(g => g.Item1).ToArray();
+
+    /// <summary>Like Until, playing as a player would: the screen is held at a platform's end or a step's side
+    /// until the jump will carry the player onto the next one.</summary>
+    public static void Jumping(gameMaster gm, System.Func<bool> done, int frames)
+    {
+        bool held = false;
+        float nextLeft = 0, nextTop = 0;
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            Vector3 p = gm.player.transform.position;
+            var ground = Ground();
+            int on = System.Array.FindIndex(ground, g => g.left - 0.5f < p.x && p.x < g.right + 0.5f && System.Math.Abs(g.top - p.y + 0.5f) < 0.05f);
+            int next = on < 0 ? -1 : System.Array.FindIndex(ground, g => g.left > ground[on].right || (g.top > ground[on].top && g.left > p.x && g.left < p.x + 0.6f));
+            Rigidbody2D rb = gm.player.GetComponent<Rigidbody2D>();
+            float v = rb.velocity.y, gravity = -Physics2D.gravity.y * rb.gravityScale, d = v * v + 2 * gravity * (p.y - 0.5f - nextTop);
+            if (!held && next >= 0 && (ground[on].right - p.x < 0.5f || ground[next].left < p.x + 0.6f))
+            {
+                (nextLeft, nextTop, held) = (ground[next].left, ground[next].top, true);
+                Do("hold");
+            }
+            // let go once, coming down from there, the player will land well onto the next platform
+            else if (held && v > 0 && d > 0.1f && p.x + gm.player.speed * 60 * (v + System.MathF.Sqrt(d)) / gravity >= nextLeft + 1)
+            {
+                held = false;
+                Do("release");
+            }
+            else Engine.Step();
+        }
+        if (held) Do("release");
+        Assert.True(done(), "not reached in " + frames + " frames");
     }
 
     public static void Until(System.Func<bool> done, int frames)

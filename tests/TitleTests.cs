@@ -95,8 +95,7 @@ public class TitleTests
         Find<CoinGenerator>().SpawnGoldCoinBetweenPlatforms(gm.player.transform.position);
         Do("frames 2");
         Assert.Contains(("coin", 0.3f), AudioSource.played);
-        gm.player.transform.position = new Vector3(gm.player.transform.position.x, -11, -2);
-        Until(() => gm.death, 5);
+        Until(() => gm.death, 900); // no jump: a fall at the next gap
         Do("frames 1");
         Assert.Equal(0.1f, music.volume);
     }

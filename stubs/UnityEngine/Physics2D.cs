@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: plain 2D physics. Dynamic bodies fall and land on top of non-trigger
-// colliders; trigger overlaps send OnTriggerEnter2D / OnTriggerExit2D. Boxes are axis-aligned.
+// Stand-in for the Unity engine: plain 2D physics. Dynamic bodies fall, land on non-trigger colliders and
+// stop at their sides; trigger overlaps send OnTriggerEnter2D / OnTriggerExit2D. Boxes are axis-aligned.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -80,7 +80,7 @@ namespace UnityEngine
                 }
             }
 
-            // Dynamic bodies: gravity and forces, then landing on what is under them.
+            // Dynamic bodies: gravity and forces, then pushed out of what they run or fall into.
             foreach (Rigidbody2D rb in rigidbodies)
             {
                 if (rb.bodyType == RigidbodyType2D.Dynamic)
@@ -92,11 +92,19 @@ namespace UnityEngine
                         if (own.isTrigger || bodies[own] != rb) continue;
                         foreach (Collider2D other in colliders)
                         {
-                            if (other.isTrigger || bodies[other] == rb || rb.velocity.y > 0) continue;
-                            if (Overlap(own, other, out float dx, out float dy) && other.center.y < own.center.y && dy <= dx)
+                            if (other.isTrigger || bodies[other] == rb || !Overlap(own, other, out float dx, out float dy)) continue;
+                            // out along the shallower overlap: on top when landing, below when rising into it, else sideways
+                            if (dy <= dx)
                             {
-                                rb.transform.position += new Vector3(0, dy, 0);
+                                bool below = other.center.y < own.center.y;
+                                if (below == rb.velocity.y > 0) continue;
+                                rb.transform.position += new Vector3(0, below ? dy : -dy, 0);
                                 rb.velocity = new Vector2(rb.velocity.x, 0);
+                            }
+                            else
+                            {
+                                rb.transform.position += new Vector3(own.center.x < other.center.x ? -dx : dx, 0, 0);
+                                rb.velocity = new Vector2(0, rb.velocity.y);
                             }
                         }
                     }
