@@ -315,7 +315,7 @@ public static class Scenes
         platform.startCloud = Obj("Start Platform", null, 10, -3, "Ground");
         Box(platform.startCloud, 20, 1, false);
         platform.startCloud.AddComponent<platformDestroyer>();
-        var dock = Obj("DockPoint", platform.startCloud.transform, -7, 3, "DockPoint");
+        var dock = Obj("DockPoint", platform.startCloud.transform, -7, 6, "DockPoint"); // high: where the ride ends, the cloud stays clear of the restart point
         Box(dock, 30, 30, true).offset = new Vector2(-6, 0); // the cloud docks from 20 m before the level's end
 
         var coins = Obj("Coin Generator").AddComponent<CoinGenerator>();
