@@ -88,6 +88,11 @@ public static class Scenes
         }
     }
 
+    /// <summary>The active ground, left to right: each platform's left end, right end and top.</summary>
+    public static (float left, float right, float top)[] Ground() => Engine.Objects.Where(o => o.tag == "Ground" && o.activeInHierarchy)
+        .Select(o => o.GetComponent<BoxCollider2D>()).Select(b => (at: (Vector2)b.transform.position + b.offset, half: b.size / 2))
+        .Select(g => (g.at.x - g.half.x, g.at.x + g.half.x, g.at.y + g.half.y)).OrderBy(g => g.Item1).ToArray();
+
     static ScrollingBg Background(float parallax)
     {
         var bg = Obj("Background").AddComponent<ScrollingBg>();
@@ -440,11 +445,9 @@ public static class Scenes
             Watch(text.name, Shown(text.gameObject, () => "\"" + text.text.Replace("\n", " ") + "\""));
         Watch("hazards", () => string.Join(",", Engine.Objects.Where(o => (o.tag == "Hazard" || o.tag == "Rain") && o.activeInHierarchy
             && Math.Abs(o.transform.position.x - cam.position.x) < 24).Select(o => o.name.Replace("(Clone)", "") + (Vector2)o.transform.position)));
-        // the ground from just behind the player to the right edge of the view: left..right@top
-        Watch("ground", () => string.Join(",", Engine.Objects.Where(o => o.tag == "Ground" && o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider2D>())
-            .Select(b => (at: (Vector2)b.transform.position + b.offset, half: b.size / 2)).OrderBy(g => g.at.x)
-            .Where(g => g.at.x + g.half.x > playerObj.transform.position.x - 1 && g.at.x - g.half.x < view.ScreenToWorldPoint(new Vector3(view.pixelWidth, 0, 0)).x)
-            .Select(g => $"{g.at.x - g.half.x:0.00}..{g.at.x + g.half.x:0.00}@{g.at.y + g.half.y:0.00}")));
+        // the ground from just behind the player to the right edge of the view
+        Watch("ground", () => string.Join(",", Ground().Where(g => g.right > playerObj.transform.position.x - 1 && g.left < view.ScreenToWorldPoint(new Vector3(view.pixelWidth, 0, 0)).x)
+            .Select(g => $"{g.left:0.00}..{g.right:0.00}@{g.top:0.00}")));
         Watch("enemies", () => string.Join(",", Active(cam).Where(n => n.Contains("Cloud(Clone)") || n.Contains("Spawner"))));
     }
 }

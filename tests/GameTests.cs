@@ -309,8 +309,8 @@ public class GameTests
         Assert.True(!gm.death && !gm.GameoverMenu.activeSelf && gm.player.gameObject.activeSelf && Time.timeScale == 1);
 
         // the first platform after a revive is 2 higher: a held jump at the start platform's end lands on it
-        var step = Ground().First(g => g.left > 20);
-        Assert.Equal(2, step.top - Ground()[0].top, 3);
+        var step = Scenes.Ground().First(g => g.left > 20);
+        Assert.Equal(2, step.top - Scenes.Ground()[0].top, 3);
         Jumping(gm, () => player.position.x > step.left && System.Math.Abs(player.position.y - 0.5f - step.top) < 0.01f, 200);
         Jumping(gm, () => player.position.x > 100, 900);
     }

@@ -59,11 +59,6 @@ static class Play
         return gm;
     }
 
-    /// <summary>The active ground, left to right: each platform's left end, right end and top.</summary>
-    public static (float left, float right, float top)[] Ground() => Engine.Objects.Where(o => o.tag == "Ground" && o.activeInHierarchy)
-        .Select(o => (at: o.transform.position, half: o.GetComponent<BoxCollider2D>().size / 2))
-        .Select(g => (g.at.x - g.half.x, g.at.x + g.half.x, g.at.y + g.half.y)).OrderBy(g => g.Item1).ToArray();
-
     /// <summary>Like Until, playing as a player would: the screen is held at a platform's end or a step's side
     /// until the jump will carry the player onto the next one.</summary>
     public static void Jumping(gameMaster gm, System.Func<bool> done, int frames)
@@ -73,7 +68,7 @@ static class Play
         for (int i = 0; i < frames && !done(); i++)
         {
             Vector3 p = gm.player.transform.position;
-            var ground = Ground();
+            var ground = Scenes.Ground();
             int on = System.Array.FindIndex(ground, g => g.left - 0.5f < p.x && p.x < g.right + 0.5f && System.Math.Abs(g.top - p.y + 0.5f) < 0.05f);
             int next = on < 0 ? -1 : System.Array.FindIndex(ground, g => g.left > ground[on].right || (g.top > ground[on].top && g.left > p.x && g.left < p.x + 0.6f));
             Rigidbody2D rb = gm.player.GetComponent<Rigidbody2D>();
