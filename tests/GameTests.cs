@@ -13,7 +13,8 @@ public class GameTests
     static Vector3 At(gameMaster gm, float dx, float dy) => gm.player.transform.position + new Vector3(dx, dy, 0);
     /// <summary>Runs on without jumping: the player falls into the dead zone at the next gap.</summary>
     static void Fall(gameMaster gm) => Until(() => !gm.player.gameObject.activeSelf, 900);
-    static List<float> TenLevels() => Enumerable.Range(1, 11).Select(i => i * 1000f).ToList();
+    /// <summary>The level ends as platformGenerator leaves them: ten entries, 1000 apart.</summary>
+    static List<float> TenLevels() => Enumerable.Range(1, 10).Select(i => i * 1000f).ToList();
 
     [Fact]
     public void StartCloudCarriesThePlayerInAndATapStartsTheRun()
@@ -210,7 +211,7 @@ public class GameTests
         Assert.Contains(clouds, c => c.trackHor && !c.hor);
         Assert.Contains(clouds, c => c.diag);
         Assert.Contains(clouds, c => c.gameObject.name == "DarkRainCloud(Clone)");
-        Assert.False(gm.enemyCloud[4].GetComponent<enemyCloudBehavior>().trackHor);
+        Assert.True(gm.enemyCloud[4].GetComponent<enemyCloudBehavior>() is { hor: true, trackHor: false }); // the prefab as it was
         gm.track.transform.position = new Vector3(0, 5, 0);
         Engine.Step();
         Assert.Equal(4.95f, gm.track.transform.position.y, 3);
@@ -303,9 +304,14 @@ public class GameTests
         Assert.Equal("You can jump higher by holding the screen.", gm.gameOverHint.text);
         Do("click Revive");
         Assert.True(gm.death);
+        Advertisement.result = ShowResult.Skipped; // a skipped video earns no revive
         Do("click WatchAd");
         Do("click Revive");
-        Assert.Equal(new[] { "rewardedVideo" }, Advertisement.shown);
+        Assert.True(gm.death && gm.GameoverMenu.activeSelf);
+        Advertisement.result = ShowResult.Finished;
+        Do("click WatchAd");
+        Do("click Revive");
+        Assert.Equal(new[] { "rewardedVideo", "rewardedVideo" }, Advertisement.shown);
         Assert.True(!gm.death && !gm.GameoverMenu.activeSelf && gm.player.gameObject.activeSelf && Time.timeScale == 1);
 
         // the first platform after a revive is 2 higher: a held jump at the start platform's end lands on it
@@ -380,10 +386,14 @@ public class GameTests
     {
         gameMaster gm = Run();
         gm.level = TenLevels();
+        gm.level[9] = 100; // the tenth level's end within reach: the run goes on past it, on foot
         gm.levelNum = 9;
+        int errors = Engine.errors;
         Engine.Step(100);
         Assert.Equal("Seems like this goes on forever...", gm.gameOverHint.text);
         Assert.Equal(0.16f, gm.player.speed, 4);
+        Jumping(gm, () => gm.player.transform.position.x > 130, 1500);
+        Assert.True(gm.levelNum == 9 && !gm.rideCloud && gm.player.speed < 0.4f && Engine.errors == errors);
         gm.player.speed = 0.3995f;
         Engine.Step(100);
         Assert.InRange(gm.player.speed, 0.4f, 0.40011f);

@@ -16,6 +16,7 @@ static class Play
         Random.InitState(3);
         AudioSource.played.Clear();
         Advertisement.shown.Clear();
+        Advertisement.result = ShowResult.Finished;
         Scenes.Register();
         SceneManager.LoadScene(0);
         Engine.Step();

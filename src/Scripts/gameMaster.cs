@@ -202,6 +202,7 @@ public class gameMaster : MonoBehaviour
                         enemyCloud[4].GetComponent<enemyCloudBehavior>().trackHor = true;
                         Instantiate(enemyCloud[4], horCloudPos.position, transform.rotation, cam.transform);
                         enemyCloud[4].GetComponent<enemyCloudBehavior>().trackHor = false;
+                        enemyCloud[4].GetComponent<enemyCloudBehavior>().hor = true;
                         Instantiate(enemyCloud[5], horCloudPos.position, transform.rotation, cam.transform);
                         Instantiate(enemyCloud[1], vertCloudPos.position, transform.rotation, cam.transform);
                         Instantiate(enemyCloud[2], diagCloudPos.position, transform.rotation, cam.transform);
@@ -214,6 +215,7 @@ public class gameMaster : MonoBehaviour
                         enemyCloud[4].GetComponent<enemyCloudBehavior>().trackHor = true;
                         Instantiate(enemyCloud[4], horCloudPos.position, transform.rotation, cam.transform);
                         enemyCloud[4].GetComponent<enemyCloudBehavior>().trackHor = false;
+                        enemyCloud[4].GetComponent<enemyCloudBehavior>().hor = true;
                         Instantiate(enemyCloud[5], horCloudPos.position, transform.rotation, cam.transform);
                         Instantiate(enemyCloud[1], vertCloudPos.position, transform.rotation, cam.transform);
                         Instantiate(enemyCloud[2], diagCloudPos.position, transform.rotation, cam.transform);
@@ -499,8 +501,7 @@ public class gameMaster : MonoBehaviour
 
     public void watchedAd()
     {
-        Advertisement.Show("rewardedVideo");
-        watchAd = true;
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = result => watchAd = result == ShowResult.Finished });
         platform.gameObject.transform.position = new Vector3(level[levelNum] - 1000, 0, -1);
         platform.gameObject.transform.position = new Vector3(level[levelNum] + 1000, 0, -1);
         reviveBtn.interactable = true;

@@ -144,7 +144,7 @@ public class platformGenerator: MonoBehaviour {
 					 	theCoinGenerator.SpawnCoinBetweenPlatforms (new Vector3 (transform.position.x + 1f, transform.position.y + 2f, transform.position.z));
 				}
 			}
-			if (gm.levelNum < 10) {
+			if (gm.levelNum < 9) {
 				if (
 					(score.distance > (gm.level [gm.levelNum] - 500)) && (score.distance < gm.level [gm.levelNum])
 				) {
@@ -165,7 +165,7 @@ public class platformGenerator: MonoBehaviour {
 			}
 			speedupdone = true;
 		}
-		if(gm.levelNum < 10) {
+		if(gm.levelNum < 9) {
 			if ((score.distance > (tempLevNum - 20)) && (score.distance < (gm.level [gm.levelNum + 1] - 500)) && gm.rideCloud && player.transform.parent == cloud.transform) {
 			startCloud.gameObject.SetActive (true);
 			startCloud.transform.position = new Vector3 (gm.level[gm.levelNum] + 10, transform.position.y, -1);
@@ -173,7 +173,7 @@ public class platformGenerator: MonoBehaviour {
 			}
 		}
 			
-		if (score.distance > gm.level[gm.levelNum]) {
+		if (gm.levelNum < 9 && score.distance > gm.level[gm.levelNum]) {
 			gm.rideCloud = false;
 			gm.done = false;
 			rideDone = true;
