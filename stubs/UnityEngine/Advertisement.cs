@@ -1,5 +1,5 @@
-// Stand-in for Unity Ads (the ad service): shows nothing, only records what it was asked, and answers
-// each video with the result that the host sets (by default the viewer watched it to the end).
+// Stand-in for Unity Ads (the ad service): shows nothing; it records what it was asked and answers each
+// video with the result that the host sets (by default the viewer watched it to the end).
 using System;
 using System.Collections.Generic;
 
