@@ -15,7 +15,7 @@ public class objectPooler : MonoBehaviour
 
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
@@ -31,7 +31,7 @@ public class objectPooler : MonoBehaviour
             }
         }
 
-        GameObject obj = (GameObject)Instantiate(pooledObject);
+        GameObject obj = Instantiate(pooledObject);
         obj.SetActive(false);
         pooledObjects.Add(obj);
         return obj;
