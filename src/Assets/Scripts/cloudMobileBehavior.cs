@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public static class hasComponent {
-    public static bool HasComponent<T>(this GameObject flag) where T : Component => flag.GetComponent<T>() != null;
+    public static bool HasComponent<T>(this GameObject obj) where T : Component => obj.GetComponent<T>() != null;
 }
 
 public class cloudMobileBehavior : MonoBehaviour
