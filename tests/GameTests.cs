@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 7-16: a run in Endless Mode, from the start cloud to the levels after the ninth.
+// A run in Endless Mode, from the start cloud to the levels after the ninth.
 public class GameTests
 {
     static Vector3 At(gameMaster gm, float dx, float dy) => gm.player.transform.position + new Vector3(dx, dy, 0);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Jobs 1-6 and 17-18: the title's menus, the volumes and music, the sky, and the two helpers nothing calls.
+// The title's menus, the volumes and music, the sky, and the two helpers nothing calls.
 public class TitleTests
 {
     static Color ColorOf(GameObject go) => go.GetComponent<Image>().color;
